@@ -1,0 +1,105 @@
+namespace SYROFEN {
+    using System;
+    using System.IO;
+
+    public class Logger {
+        /**
+         * Private members...
+         */
+        private static Logger thisInstance = new Logger();
+        private StreamWriter logFile;
+        private bool isActivated = false;
+        
+
+        /**
+         * Public members...
+         */
+
+        /**
+         * Singelton pattern:
+         * 
+         * The Logger uses a singelton pattern, so in your application you do not
+         * have to take care to pass an instance of the Logger around. You simply
+         * can access it via the static Instance method as follows:
+         * 
+         * Logger.Instance.SomeAction();
+         * 
+         * The only action you have to do is to set the work directory via the 
+         * property DirectoryName of the Logger. (See below)
+         */
+        static public Logger Instance {
+            get {
+                return Logger.thisInstance;
+            }
+        }
+        
+        /**
+         * Activating the Logger
+         * The logger offers you a simple & powerful interface for logging. The contents
+         * are written to a log-file, which is time indexed...
+         **/
+        public bool IsActivated {
+            set {
+                this.isActivated = value;
+                // The writer is created only when none is open, so setting true repeatedly keeps
+                // the same file instead of starting a new one.
+                if (this.isActivated && this.logFile==null) {
+                    Directory.CreateDirectory(DirectoryName);
+                    // The path is built from the current directory while CreateDirectory resolves
+                    // DirectoryName relative to it too. The "hh" format is 12-hour, so 0230 can
+                    // mean 2:30 or 14:30; e.g. DirectoryName "logs" on 5 March 2024 at 14:30 gives
+                    // log_logs_05032024_0230.txt.
+                    String tempStr = String.Format( "{0}\\{1}\\log_{1}_{2}_{3}.txt",
+                                                    System.IO.Directory.GetCurrentDirectory(),
+                                                    DirectoryName,
+                                                    DateTime.Today.ToString("ddMMyyyy"),
+                                                    DateTime.Now.ToString("hhmm")
+                                                 );
+                    
+                    this.logFile = new StreamWriter(tempStr);
+                    // AutoFlush writes each line immediately, so entries survive if the process
+                    // ends without switching the logger off.
+                    this.logFile.AutoFlush = true;
+                }
+                // Only an active-to-inactive switch with an open file closes it; setting false
+                // twice is harmless because logFile is null after the first.
+                if (!this.isActivated && this.logFile!=null) {
+                    this.logFile.Close();
+                    this.logFile = null;
+                }
+
+            }
+        }
+        
+        /**
+         * The DirectoryName
+         */
+        public String DirectoryName {
+            get;
+            set;
+        }
+
+        /**
+         * Destructor...
+         **/
+        ~Logger() {
+            try {
+            // logFile is null when the logger was never activated; the catch absorbs that and any
+            // close failure during finalization.
+            this.logFile.Close();
+            } catch (Exception) {
+                // Do nothing
+            }
+        }
+
+        /**
+         * Logs a string into the logfile...
+         **/
+        public void Log(String logMessage) {
+            if (this.isActivated) {
+                this.logFile.WriteLine(DateTime.Now.ToString("hh:mm:ss") + " : " + logMessage);
+            }
+        }
+
+    }
+}
