@@ -46,14 +46,13 @@ namespace SYROFEN {
                 if (this.isActivated && this.logFile==null) {
                     Directory.CreateDirectory(DirectoryName);
                     // The path is built from the current directory while CreateDirectory resolves
-                    // DirectoryName relative to it too. The "hh" format is 12-hour, so 0230 can
-                    // mean 2:30 or 14:30; e.g. DirectoryName "logs" on 5 March 2024 at 14:30 gives
-                    // log_logs_05032024_0230.txt.
-                    String tempStr = String.Format( "{0}\\{1}\\log_{1}_{2}_{3}.txt",
+                    // DirectoryName relative to it too. The "HH" format is 24-hour; e.g. DirectoryName
+                    // "logs" on 5 March 2024 at 14:30 gives log_logs_05032024_1430.txt.
+                    String tempStr = String.Format( "{0}/{1}/log_{1}_{2}_{3}.txt",
                                                     System.IO.Directory.GetCurrentDirectory(),
                                                     DirectoryName,
                                                     DateTime.Today.ToString("ddMMyyyy"),
-                                                    DateTime.Now.ToString("hhmm")
+                                                    DateTime.Now.ToString("HHmm")
                                                  );
                     
                     this.logFile = new StreamWriter(tempStr);
@@ -97,7 +96,7 @@ namespace SYROFEN {
          **/
         public void Log(String logMessage) {
             if (this.isActivated) {
-                this.logFile.WriteLine(DateTime.Now.ToString("hh:mm:ss") + " : " + logMessage);
+                this.logFile.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " : " + logMessage);
             }
         }
 
