@@ -69,8 +69,9 @@ namespace SYROFEN.Tests {
             Logger.Instance.IsActivated = false;
             Logger.Instance.Log("too late");
 
-            using (File.Open(LogFile(), FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
-            Assert.Single(File.ReadAllLines(LogFile()));
+            String file = LogFile();
+            using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+            Assert.Single(File.ReadAllLines(file));
         }
     }
 }
