@@ -46,16 +46,21 @@ namespace SYROFEN {
                 if (this.isActivated && this.logFile==null) {
                     Directory.CreateDirectory(DirectoryName);
                     // The path is built from the current directory while CreateDirectory resolves
-                    // DirectoryName relative to it too. The "HH" format is 24-hour; e.g. DirectoryName
+                    // DirectoryName relative to it too; an absolute DirectoryName replaces it, and the
+                    // file name takes only its last folder. The "HH" format is 24-hour; e.g. DirectoryName
                     // "logs" on 5 March 2024 at 14:30 gives log_logs_05032024_1430.txt.
-                    String tempStr = String.Format( "{0}/{1}/log_{1}_{2}_{3}.txt",
+                    String tempStr = Path.Combine(
                                                     System.IO.Directory.GetCurrentDirectory(),
                                                     DirectoryName,
-                                                    DateTime.Today.ToString("ddMMyyyy"),
-                                                    DateTime.Now.ToString("HHmm")
+                                                    String.Format( "log_{0}_{1}_{2}.txt",
+                                                                   Path.GetFileName(DirectoryName),
+                                                                   DateTime.Today.ToString("ddMMyyyy"),
+                                                                   DateTime.Now.ToString("HHmm")
+                                                                 )
                                                  );
                     
-                    this.logFile = new StreamWriter(tempStr);
+                    // Appending keeps the lines of an earlier run in the same minute.
+                    this.logFile = new StreamWriter(tempStr, true);
                     // AutoFlush writes each line immediately, so entries survive if the process
                     // ends without switching the logger off.
                     this.logFile.AutoFlush = true;
@@ -95,7 +100,8 @@ namespace SYROFEN {
          * Logs a string into the logfile...
          **/
         public void Log(String logMessage) {
-            if (this.isActivated) {
+            // logFile is null when switching on failed, e.g. with DirectoryName unset.
+            if (this.isActivated && this.logFile != null) {
                 this.logFile.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " : " + logMessage);
             }
         }

@@ -38,6 +38,15 @@ namespace SYROFEN.Tests {
         }
 
         [Fact]
+        public void AnAbsoluteNestedDirectoryNameGetsItsFileInsideNamedAfterTheLastFolder() {
+            Logger.Instance.DirectoryName = Path.Combine(workDirectory.FullName, "nested", "logs");
+            Logger.Instance.IsActivated = true;
+
+            String file = Assert.Single(Directory.GetFiles(Path.Combine("nested", "logs")));
+            Assert.StartsWith("log_logs_", Path.GetFileName(file));
+        }
+
+        [Fact]
         public void LogWritesEachMessageAsOneTimestampedLineInOrder() {
             Logger.Instance.IsActivated = true;
             Logger.Instance.Log("first");
@@ -62,16 +71,19 @@ namespace SYROFEN.Tests {
         }
 
         [Fact]
-        public void SwitchingOffClosesTheFileAndLaterLoggingAddsNothing() {
+        public void SwitchingOffClosesTheFileLaterLoggingAddsNothingAndSwitchingOnAgainAppends() {
             Logger.Instance.IsActivated = true;
             Logger.Instance.Log("kept");
             Logger.Instance.IsActivated = false;
             Logger.Instance.IsActivated = false;
             Logger.Instance.Log("too late");
+            Logger.Instance.IsActivated = true;
+            Logger.Instance.Log("appended");
+            Logger.Instance.IsActivated = false;
 
             String file = LogFile();
             using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
-            Assert.Single(File.ReadAllLines(file));
+            Assert.Equal(2, File.ReadAllLines(file).Length);
         }
     }
 }
