@@ -49,7 +49,7 @@ namespace SYROFEN {
                     // DirectoryName relative to it too; an absolute DirectoryName replaces it, and the
                     // file name takes only its last folder. The "HH" format is 24-hour; e.g. DirectoryName
                     // "logs" on 5 March 2024 at 14:30 gives log_logs_05032024_1430.txt.
-                    String tempStr = Path.Combine(
+                    String logFilePath = Path.Combine(
                                                     System.IO.Directory.GetCurrentDirectory(),
                                                     DirectoryName,
                                                     String.Format( "log_{0}_{1}_{2}.txt",
@@ -60,7 +60,7 @@ namespace SYROFEN {
                                                  );
                     
                     // Appending keeps the lines of an earlier run in the same minute.
-                    this.logFile = new StreamWriter(tempStr, true);
+                    this.logFile = new StreamWriter(logFilePath, true);
                     // AutoFlush writes each line immediately, so entries survive if the process
                     // ends without switching the logger off.
                     this.logFile.AutoFlush = true;
